@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -21,6 +22,7 @@ namespace SharePointInspector
         TreeNode currentSelectedNode = null;
         SharePointReferences spRef = null;
         public DataTable dtProperties;
+        DataTable availableFeatures;
         public object formReturnValue;
 
         private IContainer components;
@@ -54,6 +56,24 @@ namespace SharePointInspector
         private ToolStripMenuItem optionsToolStripMenuItem;
         private ToolStripMenuItem hideUselessPropertiesToolStripMenuItem;
         private ToolStripMenuItem hierarchicalDisplayOfContentTypesToolStripMenuItem;
+        private ToolStripMenuItem manageNavigationNodesToolStripMenuItem;
+
+        #endregion
+
+        #region Constructor
+
+        public FSharePointInspector()
+        {
+            InitializeComponent();
+            dataGridView1.AutoGenerateColumns = false;
+
+            availableFeatures = new DataTable("availableFeatures");
+            availableFeatures.Columns.Add("Id", typeof(Guid));
+            availableFeatures.Columns.Add("Name");
+            availableFeatures.Columns.Add("DisplayName");
+            availableFeatures.Columns.Add("Scope");
+            availableFeatures.Columns.Add("Hidden", typeof(bool));
+        }
 
         #endregion
 
@@ -685,6 +705,364 @@ namespace SharePointInspector
             }
 
             return node;
+        }
+
+
+        private TreeNode ExpandAlternateUrls(SharePointReferences spRef)
+        {
+            TreeNode node = new TreeNode();
+
+            if (spRef.currentWebApp != null)
+            {
+                int total = spRef.currentWebApp.AlternateUrls.Count;
+                int count = 0;
+
+                //
+                //Alternate Urls
+                //
+                foreach (SPAlternateUrl au in spRef.currentWebApp.AlternateUrls)
+                {
+                    count++;
+                    var prog = (int)(((double)count / (double)total) * 100);
+                    bwExpand.ReportProgress(prog);
+                    TreeNode childNode = new TreeNode(au.IncomingUrl + " (" + au.UrlZone + ")");
+                    childNode.Tag = "SPAlternateUrl|" + au.IncomingUrl;
+                    childNode.ImageKey = Resource.TreeNodeImage_SPAlternateUrl;
+                    childNode.SelectedImageKey = Resource.TreeNodeSelectedImage_SPAlternateUrl;
+                    node.Nodes.Add(childNode);
+                }
+            }
+
+            return node;
+        }
+
+        /// <summary>
+        /// Each web gets a lazily loaded "Active Features" child; its references are flagged as
+        /// web level, so ExpandFeatures lists the web's own features there.
+        /// </summary>
+        private TreeNode ExpandWebs(SharePointReferences spRef)
+        {
+            TreeNode node = new TreeNode();
+
+            if (spRef.currentSite != null)
+            {
+                int total = spRef.currentSite.AllWebs.Count;
+                int count = 0;
+
+                //
+                //Webs
+                //
+                foreach (SPWeb web in spRef.currentSite.AllWebs)
+                {
+                    count++;
+                    var prog = (int)(((double)count / (double)total) * 100);
+                    bwExpand.ReportProgress(prog);
+                    TreeNode childNode = new TreeNode(web.Title);
+                    childNode.Tag = "SPWeb|" + web.Id;
+                    childNode.ImageKey = Resource.TreeNodeImage_SPWeb;
+                    childNode.SelectedImageKey = Resource.TreeNodeSelectedImage_SPWeb;
+
+                    TreeNode featsNode = new TreeNode("Active Features");
+                    featsNode.Tag = "SPFeatures";
+                    featsNode.ImageKey = Resource.TreeNodeImage_SPFeatures;
+                    featsNode.SelectedImageKey = Resource.TreeNodeSelectedImage_SPFeatures;
+                    childNode.Nodes.Add(featsNode);
+                    AddDummyNode(featsNode);
+
+                    node.Nodes.Add(childNode);
+                    web.Dispose();
+                }
+            }
+
+            return node;
+        }
+
+        private TreeNode ExpandRecycleBin(SharePointReferences spRef)
+        {
+            TreeNode node = new TreeNode();
+
+            if (spRef.currentSite != null)
+            {
+                int total = spRef.currentSite.RecycleBin.Count;
+                int count = 0;
+
+                //
+                //Recycle bin items
+                //
+                foreach (SPRecycleBinItem item in spRef.currentSite.RecycleBin)
+                {
+                    count++;
+                    var prog = (int)(((double)count / (double)total) * 100);
+                    bwExpand.ReportProgress(prog);
+                    TreeNode childNode = new TreeNode(item.Title);
+                    childNode.Tag = "SPRecycleBinItem|" + item.Id;
+                    childNode.ImageKey = Resource.TreeNodeImage_SPRecycleBin;
+                    childNode.SelectedImageKey = Resource.TreeNodeSelectedImage_SPRecycleBin;
+                    node.Nodes.Add(childNode);
+                }
+            }
+
+            return node;
+        }
+
+        #endregion
+
+        #region Tree
+
+        /// <summary>
+        /// Adds the placeholder child that makes a node expandable; expanding the node replaces it
+        /// with the node's real content.
+        /// </summary>
+        private void AddDummyNode(TreeNode node)
+        {
+            node.Nodes.Add(new TreeNode(Resource.Res_Loading));
+        }
+
+        private static bool HasDummyNode(TreeNode node)
+        {
+            return node.Nodes.Count == 1 && node.Nodes[0].Tag == null && node.Nodes[0].Text == Resource.Res_Loading;
+        }
+
+        /// <summary>
+        /// Walks from the root down to the node, setting the object that each "Type|key" tag on
+        /// the way stands for.
+        /// </summary>
+        private SharePointReferences GetReferences(TreeNode node)
+        {
+            SharePointReferences refs = node.Parent == null ? new SharePointReferences() : GetReferences(node.Parent);
+            refs.currentFarm = farm;
+            refs.currentNode = node;
+            string[] tag = (node.Tag as string ?? string.Empty).Split('|');
+            switch (tag[0])
+            {
+                case "SPServer":
+                    refs.currentServer = farm.Servers[new Guid(tag[1])];
+                    break;
+                case "SPService":
+                    refs.currentService = farm.Services[new Guid(tag[1])];
+                    break;
+                case "SPWebApplication":
+                    refs.currentWebApp = ((SPWebService)refs.currentService).WebApplications[new Guid(tag[1])];
+                    break;
+                case "SPSite":
+                    refs.currentSite = refs.currentWebApp.Sites[tag[1]];
+                    refs.currentWeb = refs.currentSite.RootWeb;
+                    break;
+                case "SPWeb":
+                    refs.currentWeb = refs.currentSite.AllWebs[new Guid(tag[1])];
+                    refs.isAtWebLevel = true;
+                    break;
+            }
+            return refs;
+        }
+
+        /// <summary>
+        /// The object that the node's tag stands for, found from the node's references; null for
+        /// a folder.
+        /// </summary>
+        private object GetSharePointObject(TreeNode node)
+        {
+            SharePointReferences refs = GetReferences(node);
+            string[] tag = (node.Tag as string ?? string.Empty).Split('|');
+            switch (tag[0])
+            {
+                case "SPFarm": return farm;
+                case "SPServer": return refs.currentServer;
+                case "SPServiceInstance": return refs.currentServer.ServiceInstances[new Guid(tag[1])];
+                case "SPService": return refs.currentService;
+                case "SPWebApplication": return refs.currentWebApp;
+                case "SPJobDefinition": return refs.currentWebApp.JobDefinitions[new Guid(tag[1])];
+                case "SPIisSetting": return refs.currentWebApp.IisSettings[(SPUrlZone)Enum.Parse(typeof(SPUrlZone), tag[1])];
+                case "SPContentDatabase": return refs.currentWebApp.ContentDatabases[new Guid(tag[1])];
+                case "SPAlternateUrl": return refs.currentWebApp.AlternateUrls[tag[1]];
+                case "SPSite": return refs.currentSite;
+                case "SPWeb": return refs.currentWeb;
+                case "SPFeatureDefinition": return farm.FeatureDefinitions[new Guid(tag[1])];
+                case "SPSolution": return farm.Solutions[new Guid(tag[1])];
+                case "SPRecycleBinItem": return refs.currentSite.RecycleBin[new Guid(tag[1])];
+                case "SPFeature":
+                    // The same scope as ExpandFeatures picked when it listed the feature.
+                    SPFeatureCollection features = refs.isAtWebLevel ? refs.currentWeb.Features
+                        : refs.currentSite != null ? refs.currentSite.Features : refs.currentWebApp.Features;
+                    return features[new Guid(tag[1])];
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Shows dtProperties in the grid, without the rows that can be hidden when the option is
+        /// checked.
+        /// </summary>
+        private void DisplayProperties()
+        {
+            dtProperties.DefaultView.RowFilter = hideUselessPropertiesToolStripMenuItem.Checked ? "CanBeHidden = false" : string.Empty;
+            dataGridView1.DataSource = dtProperties.DefaultView;
+        }
+
+        #endregion
+
+        #region Event Handlers
+
+        private void openLocalToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            treeView1.Nodes.Clear();
+            farm = SPFarm.Local;
+            if (farm != null)
+            {
+                TreeNode farmNode = new TreeNode("Farm");
+                farmNode.Tag = "SPFarm";
+                farmNode.ImageKey = Resource.TreeNodeImage_SPFarm;
+                farmNode.SelectedImageKey = Resource.TreeNodeSelectedImage_SPFarm;
+
+                TreeNode serversNode = new TreeNode("Servers");
+                serversNode.Tag = "SPServers";
+                serversNode.ImageKey = Resource.TreeNodeImage_SPServers;
+                serversNode.SelectedImageKey = Resource.TreeNodeSelectedImage_SPServers;
+                farmNode.Nodes.Add(serversNode);
+                AddDummyNode(serversNode);
+
+                TreeNode servicesNode = new TreeNode("Services");
+                servicesNode.Tag = "SPServices";
+                servicesNode.ImageKey = Resource.TreeNodeImage_SPServices;
+                servicesNode.SelectedImageKey = Resource.TreeNodeSelectedImage_SPServices;
+                farmNode.Nodes.Add(servicesNode);
+                AddDummyNode(servicesNode);
+
+                TreeNode solutionsNode = new TreeNode("Solutions");
+                solutionsNode.Tag = "SPSolutions";
+                solutionsNode.ImageKey = Resource.TreeNodeImage_SPSolutions;
+                solutionsNode.SelectedImageKey = Resource.TreeNodeSelectedImage_SPSolutions;
+                farmNode.Nodes.Add(solutionsNode);
+                AddDummyNode(solutionsNode);
+
+                TreeNode featDefsNode = new TreeNode("Feature Definitions");
+                featDefsNode.Tag = "SPFeatureDefinitions";
+                featDefsNode.ImageKey = Resource.TreeNodeImage_SPFeatureDefinitions;
+                featDefsNode.SelectedImageKey = Resource.TreeNodeSelectedImage_SPFeatureDefinitions;
+                farmNode.Nodes.Add(featDefsNode);
+                AddDummyNode(featDefsNode);
+
+                treeView1.Nodes.Add(farmNode);
+                farmNode.Expand();
+            }
+        }
+
+        private void closeToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        private void treeView1_BeforeExpand(object sender, TreeViewCancelEventArgs e)
+        {
+            if (HasDummyNode(e.Node) && !bwExpand.IsBusy)
+            {
+                spRef = GetReferences(e.Node);
+                bwExpand.RunWorkerAsync(spRef);
+            }
+        }
+
+        private void bwExpand_DoWork(object sender, DoWorkEventArgs e)
+        {
+            SharePointReferences refs = (SharePointReferences)e.Argument;
+            switch ((string)refs.currentNode.Tag)
+            {
+                case "SPServers": e.Result = ExpandServers(refs); break;
+                case "SPServiceInstances": e.Result = ExpandServiceInstances(refs); break;
+                case "SPServices": e.Result = ExpandServices(refs); break;
+                case "SPWebApplications": e.Result = ExpandWebApplications(refs); break;
+                case "SPSolutions": e.Result = ExpandSolutions(refs); break;
+                case "SPFeatureDefinitions": ExpandFeaturesDefinition(refs); break;
+                case "SPFeatures": e.Result = ExpandFeatures(refs); break;
+                case "SPContentDatabases": e.Result = ExpandContentDatabases(refs); break;
+                case "SPSites": e.Result = ExpandSites(refs); break;
+                case "SPJobDefinitions": e.Result = ExpandJobDefinitions(refs); break;
+                case "SPIisSettings": e.Result = ExpandIisSettings(refs); break;
+                case "SPAlternateUrls": e.Result = ExpandAlternateUrls(refs); break;
+                case "SPWebs": e.Result = ExpandWebs(refs); break;
+                case "SPRecycleBin": e.Result = ExpandRecycleBin(refs); break;
+            }
+        }
+
+        private void bwExpand_ProgressChanged(object sender, ProgressChangedEventArgs e)
+        {
+            tspbLoading.Value = e.ProgressPercentage;
+            tslLoading.Text = string.Format(Resource.Res_LoadingPercentage, e.ProgressPercentage);
+        }
+
+        private void bwExpand_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            tspbLoading.Value = 0;
+            tslLoading.Text = string.Empty;
+            spRef.currentNode.Nodes[0].Remove();
+            if (e.Error != null)
+            {
+                MessageBox.Show(e.Error.Message, Resource.Res_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            else if (e.Result != null)
+            {
+                TreeNode root = (TreeNode)e.Result;
+                while (root.Nodes.Count > 0)
+                {
+                    TreeNode child = root.Nodes[0];
+                    child.Remove();
+                    spRef.currentNode.Nodes.Add(child);
+                }
+            }
+        }
+
+        private void treeView1_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            // A right click selects the node too, so the context menu acts on the node under the
+            // mouse.
+            treeView1.SelectedNode = e.Node;
+        }
+
+        private void treeView1_AfterSelect(object sender, TreeViewEventArgs e)
+        {
+            currentSelectedNode = e.Node;
+            SharePointObjectProperties properties = new SharePointObjectProperties();
+            object spObject = GetSharePointObject(e.Node);
+            if (spObject != null)
+            {
+                foreach (PropertyInfo property in spObject.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+                {
+                    if (!property.CanRead || property.GetIndexParameters().Length > 0)
+                    {
+                        continue;
+                    }
+                    try
+                    {
+                        object value = property.GetValue(spObject, null);
+                        properties.AddProperty(property.Name, value, property.PropertyType.Name, value == null || value.ToString().Length == 0);
+                    }
+                    catch (Exception)
+                    {
+                        // A getter that throws leaves its property out; the others are still shown.
+                    }
+                }
+            }
+            dtProperties = properties.Data;
+            DisplayProperties();
+        }
+
+        private void hideUselessPropertiesToolStripMenuItem_CheckedChanged(object sender, EventArgs e)
+        {
+            if (dtProperties != null)
+            {
+                DisplayProperties();
+            }
+        }
+
+        private void manageNavigationNodesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (currentSelectedNode != null)
+            {
+                using (FNavigation fNavigation = new FNavigation())
+                {
+                    fNavigation.SpRef = GetReferences(currentSelectedNode);
+                    fNavigation.ShowDialog(this);
+                }
+            }
         }
 
         #endregion
