@@ -707,7 +707,6 @@ namespace SharePointInspector
             return node;
         }
 
-
         private TreeNode ExpandAlternateUrls(SharePointReferences spRef)
         {
             TreeNode node = new TreeNode();
