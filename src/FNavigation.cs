@@ -142,12 +142,19 @@ namespace SharePointInspector
 
                 if (this.txtbxID.Text.Length > 0)
                 {
-                    // The branch reloaded is the one whose id was last shown in the details box,
-                    // not necessarily the selected tree node.
-                    int nodeid = Convert.ToInt32(this.txtbxID.Text);
-                    SPNavigationNode nav = spRef.currentWeb.Navigation.GetNodeById(nodeid);
-                    tnLocalSpot.Nodes.Clear();
-                    FillNavigationNodes(tnLocalSpot, nav.Children);
+                    // The branch reloaded is the selected tree node's, whose Tag holds its id; a
+                    // node deleted on the site is no longer found, and that error is shown.
+                    try
+                    {
+                        int nodeid = (int)tnLocalSpot.Tag;
+                        SPNavigationNode nav = spRef.currentWeb.Navigation.GetNodeById(nodeid);
+                        tnLocalSpot.Nodes.Clear();
+                        FillNavigationNodes(tnLocalSpot, nav.Children);
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(ex.Message, Resource.Res_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
                 }
             }
         }

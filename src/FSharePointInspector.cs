@@ -245,10 +245,10 @@ namespace SharePointInspector
                         node.ImageKey = Resource.TreeNodeImage_SPFeature;
                         node.SelectedImageKey = Resource.TreeNodeSelectedImage_SPFeature;
 
-                        // SortedList keeps the children ordered by display name. Add throws on a
-                        // key that is already present, and that exception is caught below like a
-                        // missing definition.
-                        lstFeatures.Add(featureDisplayName, node);
+                        // SortedList keeps the children ordered by display name. A display name
+                        // that is already present gets the definition id added to its key, as Add
+                        // throws on a duplicate key.
+                        lstFeatures.Add(lstFeatures.ContainsKey(featureDisplayName) ? featureDisplayName + "|" + gd : featureDisplayName, node);
                     }
                     catch (Exception ex)
                     {
@@ -385,8 +385,9 @@ namespace SharePointInspector
         }
 
         /// <summary>
-        /// Services are sorted by their final text, meaning type name plus display name. That text
-        /// must be unique, because SortedList.Add throws on a duplicate key.
+        /// Services are sorted by their final text, meaning type name plus display name. A text
+        /// that is already present gets the service id added to its key, because SortedList.Add
+        /// throws on a duplicate key.
         /// </summary>
         private TreeNode ExpandServices(SharePointReferences spRef)
         {
@@ -435,7 +436,7 @@ namespace SharePointInspector
                     AddDummyNode(webAppsNode);
                     childNode.Tag = "SPService|" + service.Id;
                 }
-                lstServices.Add(childNode.Text, childNode);
+                lstServices.Add(lstServices.ContainsKey(childNode.Text) ? childNode.Text + "|" + service.Id : childNode.Text, childNode);
             }
 
 

@@ -164,5 +164,23 @@ namespace SharePointInspector.Tests
                 Assert.All(webApp.Sites[""].Features, f => Assert.NotNull(f.Definition));
             }
         }
+
+        [Fact]
+        public void FeaturesThatShareADisplayNameAreBothListed()
+        {
+            string farmFile = Path.GetTempFileName();
+            string[] ids = { Guid.NewGuid().ToString(), Guid.NewGuid().ToString() };
+            File.WriteAllText(farmFile, "<Farm Id=\"" + Guid.NewGuid() + "\" Name=\"Twins\">"
+                + string.Concat(ids.Select(id => "<FeatureDefinition Id=\"" + id + "\" Name=\"" + id + "\" DisplayName=\"Branding\" Scope=\"WebApplication\" />"))
+                + "<WebService Id=\"" + Guid.NewGuid() + "\" TypeName=\"Microsoft SharePoint Foundation Web Application\"><WebApplication Id=\"" + Guid.NewGuid() + "\" Name=\"SharePoint - 80\">"
+                + string.Concat(ids.Select(id => "<Feature DefinitionId=\"" + id + "\" />")) + "</WebApplication></WebService></Farm>");
+            using (FSharePointInspector form = OpenFarm(farmFile))
+            {
+                Captions.Clear();
+                TreeNode features = Expand(form, Child(WebApplication(form), "Active Features"), DialogResult.OK, DialogResult.No);
+                Assert.Empty(Captions);
+                Assert.Equal(new[] { "Branding", "Branding" }, Texts(features));
+            }
+        }
     }
 }

@@ -85,6 +85,26 @@ namespace SharePointInspector.Tests
             return node;
         }
 
+        /// <summary>Clicks the button, answering with OK each message box that the click shows.</summary>
+        public static void Click(Button button)
+        {
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
+            {
+                timer.Interval = 50;
+                timer.Tick += (s, e) =>
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible && f.DialogResult == DialogResult.None);
+                    if (box != null)
+                    {
+                        Captions.Add(box.Text);
+                        box.DialogResult = DialogResult.OK;
+                    }
+                };
+                timer.Start();
+                button.PerformClick();
+            }
+        }
+
         /// <summary>
         /// Selects the node, opens the navigation window from the tree's context menu, runs the
         /// body on the window once it is loaded, then closes it.

@@ -60,9 +60,14 @@ namespace SharePointInspector.Tests
                     Get<Button>(navigation, "btDelete").PerformClick();
                     Assert.Equal(new[] { "Human Resources", "Finance" }, Texts(departments));
 
+                    // Refresh on the deleted node reports that it is gone; on its parent, selected
+                    // with a single click, it reloads the parent's branch.
+                    tree.SelectedNode = Child(departments, "Finance");
+                    Captions.Clear();
+                    Click(Get<Button>(navigation, "btRefresh"));
+                    Assert.Equal(new[] { "Error" }, Captions);
                     tree.SelectedNode = departments;
-                    DoubleClick(navigation, departments);
-                    Get<Button>(navigation, "btRefresh").PerformClick();
+                    Click(Get<Button>(navigation, "btRefresh"));
                     Assert.Equal(new[] { "Human Resources" }, Texts(departments));
                     Assert.Equal(new[] { "Home", "Departments", "Contoso" }, Texts(tree.Nodes[0]));
                 });
