@@ -127,13 +127,13 @@ namespace SharePointInspector
 
         private void btRefresh_Click(object sender, EventArgs e)
         {
-            TreeNode tnLocalSpot = null;
+            TreeNode tnSelected = null;
             if (tvNavigationNodes.SelectedNode != null)
             {
-                tnLocalSpot = tvNavigationNodes.SelectedNode;
-                if (tnLocalSpot == tnGlobal)
+                tnSelected = tvNavigationNodes.SelectedNode;
+                if (tnSelected == tnGlobal)
                 {
-                    tnLocalSpot.Nodes.Clear();
+                    tnSelected.Nodes.Clear();
                     // The root children are cleared first so reloading from GlobalNodes does not
                     // append duplicates beside the old entries.
                     FillNavigationNodes(tnGlobal, spRef.currentWeb.Navigation.GlobalNodes);
@@ -146,10 +146,10 @@ namespace SharePointInspector
                     // node deleted on the site is no longer found, and that error is shown.
                     try
                     {
-                        int nodeid = (int)tnLocalSpot.Tag;
+                        int nodeid = (int)tnSelected.Tag;
                         SPNavigationNode nav = spRef.currentWeb.Navigation.GetNodeById(nodeid);
-                        tnLocalSpot.Nodes.Clear();
-                        FillNavigationNodes(tnLocalSpot, nav.Children);
+                        tnSelected.Nodes.Clear();
+                        FillNavigationNodes(tnSelected, nav.Children);
                     }
                     catch (Exception ex)
                     {

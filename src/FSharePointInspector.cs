@@ -114,11 +114,11 @@ namespace SharePointInspector
                     var prog = (int)(((double)count / (double)total) * 100);
                     bwExpand.ReportProgress(prog);
 
-                    var featureNod = new TreeNode(featDef.DisplayName);
-                    featureNod.Name = featDef.Id.ToString();
-                    featureNod.Tag = "SPFeatureDefinition|" + featDef.Id.ToString();
-                    featureNod.ImageKey = Resource.TreeNodeImage_SPFeatureDefinition;
-                    featureNod.SelectedImageKey = Resource.TreeNodeSelectedImage_SPFeatureDefinition;
+                    var featureNode = new TreeNode(featDef.DisplayName);
+                    featureNode.Name = featDef.Id.ToString();
+                    featureNode.Tag = "SPFeatureDefinition|" + featDef.Id.ToString();
+                    featureNode.ImageKey = Resource.TreeNodeImage_SPFeatureDefinition;
+                    featureNode.SelectedImageKey = Resource.TreeNodeSelectedImage_SPFeatureDefinition;
                     DataRow featDefRow = availableFeatures.NewRow();
                     featDefRow["Id"] = featDef.Id;
                     featDefRow["Name"] = featDef.Name;
@@ -134,22 +134,22 @@ namespace SharePointInspector
                     {
                         case Microsoft.SharePoint.SPFeatureScope.Farm:
                             
-                            farmFolderNode.Nodes.Add(featureNod);
+                            farmFolderNode.Nodes.Add(featureNode);
                             break;
 
                         case Microsoft.SharePoint.SPFeatureScope.WebApplication:
                             
-                            wafFolderNode.Nodes.Add(featureNod);
+                            wafFolderNode.Nodes.Add(featureNode);
                             break;
 
                         case Microsoft.SharePoint.SPFeatureScope.Site:
                             
-                            sitecollFolderNode.Nodes.Add(featureNod);
+                            sitecollFolderNode.Nodes.Add(featureNode);
                             break;
 
                         case Microsoft.SharePoint.SPFeatureScope.Web:
                             
-                            siteFolderNode.Nodes.Add(featureNod);
+                            siteFolderNode.Nodes.Add(featureNode);
                             break;
                     }
                 }
@@ -229,31 +229,31 @@ namespace SharePointInspector
                     count++;
                     var prog = (int)(((double)count / (double)total) * 100);
                     bwExpand.ReportProgress(prog);
-                    Guid gd = Guid.Empty;
+                    Guid definitionId = Guid.Empty;
                     try
                     {
                         // The id is read before the definition because reading the definition
                         // throws when it is missing. Then the caught exception still carries the
                         // id, which is kept for the repair step. If reading the id itself throws,
                         // Guid.Empty is what gets recorded.
-                        gd = feature.DefinitionId;
+                        definitionId = feature.DefinitionId;
 
                         string featureDisplayName= feature.Definition.DisplayName;
                         TreeNode node = new TreeNode(featureDisplayName);
                         node.Name = featureDisplayName;
-                        node.Tag = "SPFeature|" + gd.ToString();
+                        node.Tag = "SPFeature|" + definitionId.ToString();
                         node.ImageKey = Resource.TreeNodeImage_SPFeature;
                         node.SelectedImageKey = Resource.TreeNodeSelectedImage_SPFeature;
 
                         // SortedList keeps the children ordered by display name. A display name
                         // that is already present gets the definition id added to its key, as Add
                         // throws on a duplicate key.
-                        lstFeatures.Add(lstFeatures.ContainsKey(featureDisplayName) ? featureDisplayName + "|" + gd : featureDisplayName, node);
+                        lstFeatures.Add(lstFeatures.ContainsKey(featureDisplayName) ? featureDisplayName + "|" + definitionId : featureDisplayName, node);
                     }
                     catch (Exception ex)
                     {
-                        MessageBox.Show(String.Format(ex.Message+"\r\nFeature {0} is not available",gd), Resource.Res_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        lstMissingFeatures.Add(gd);
+                        MessageBox.Show(String.Format(ex.Message+"\r\nFeature {0} is not available",definitionId), Resource.Res_Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        lstMissingFeatures.Add(definitionId);
                     }
                 }
 
