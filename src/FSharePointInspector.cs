@@ -111,7 +111,7 @@ namespace SharePointInspector
                     // example, 3 of 8 gives 37, and the last item always gives 100. When the
                     // collection is empty the loop never runs, so a zero total is never divided
                     // by.
-                    var prog = (int)(((double)count / (double)total) * 100);
+                    var prog = (int)((count / (double)total) * 100);
                     bwExpand.ReportProgress(prog);
 
                     var featureNode = new TreeNode(featDef.DisplayName);
@@ -227,7 +227,7 @@ namespace SharePointInspector
                 foreach (SPFeature feature in features)
                 {
                     count++;
-                    var prog = (int)(((double)count / (double)total) * 100);
+                    var prog = (int)((count / (double)total) * 100);
                     bwExpand.ReportProgress(prog);
                     Guid definitionId = Guid.Empty;
                     try
@@ -326,7 +326,7 @@ namespace SharePointInspector
                 foreach (SPServer server in spRef.currentFarm.Servers)
                 {
                     count++;
-                    var prog = (int)(((double)count / (double)total) * 100);
+                    var prog = (int)((count / (double)total) * 100);
                     bwExpand.ReportProgress(prog);
                     TreeNode childNode = new TreeNode(server.Name);
                     childNode.Tag = "SPServer|" + server.Id;
@@ -362,7 +362,7 @@ namespace SharePointInspector
                 foreach (SPServiceInstance si in spRef.currentServer.ServiceInstances)
                 {
                     count++;
-                    var prog = (int)(((double)count / (double)total) * 100);
+                    var prog = (int)((count / (double)total) * 100);
                     bwExpand.ReportProgress(prog);
                     TreeNode childNode = new TreeNode(si.TypeName);
                     // The instance name is appended only when it is present, which keeps instances
@@ -404,7 +404,7 @@ namespace SharePointInspector
             foreach (SPService service in spRef.currentFarm.Services)
             {
                 count++;
-                var prog = (int)(((double)count / (double)total) * 100);
+                var prog = (int)((count / (double)total) * 100);
                 bwExpand.ReportProgress(prog);
                 TreeNode childNode = new TreeNode(service.TypeName);
                 if (!string.IsNullOrEmpty(service.DisplayName))
@@ -434,7 +434,6 @@ namespace SharePointInspector
                     webAppsNode.Tag = "SPWebApplications";
                     childNode.Nodes.Add(webAppsNode);
                     AddDummyNode(webAppsNode);
-                    childNode.Tag = "SPService|" + service.Id;
                 }
                 lstServices.Add(lstServices.ContainsKey(childNode.Text) ? childNode.Text + "|" + service.Id : childNode.Text, childNode);
             }
@@ -470,7 +469,7 @@ namespace SharePointInspector
                     foreach (SPWebApplication waf in wsApp.WebApplications)
                     {
                         count++;
-                        var prog = (int)(((double)count / (double)total) * 100);
+                        var prog = (int)((count / (double)total) * 100);
                         bwExpand.ReportProgress(prog);
                         TreeNode childNode = new TreeNode(waf.Name);
                         childNode.Tag = "SPWebApplication|" + waf.Id;
@@ -550,7 +549,7 @@ namespace SharePointInspector
                 foreach (SPJobDefinition job in spRef.currentWebApp.JobDefinitions)
                 {
                     count++;
-                    var prog = (int)(((double)count / (double)total) * 100);
+                    var prog = (int)((count / (double)total) * 100);
                     bwExpand.ReportProgress(prog);
                     TreeNode childNode = new TreeNode(job.DisplayName);
                     // The tag is "SPJobDefinition|" followed by the job id. The tags of other node
@@ -581,9 +580,8 @@ namespace SharePointInspector
                 foreach (SPUrlZone urlZone in spRef.currentWebApp.IisSettings.Keys)
                 {
                     count++;
-                    var prog = (int)(((double)count / (double)total) * 100);
+                    var prog = (int)((count / (double)total) * 100);
                     bwExpand.ReportProgress(prog);
-                    SPIisSettings iss = spRef.currentWebApp.IisSettings[urlZone];
                     TreeNode childNode = new TreeNode(urlZone.ToString());
                     childNode.Tag = "SPIisSetting|" + urlZone;
                     childNode.ImageKey = Resource.TreeNodeImage_SPIisSetting;
@@ -612,7 +610,7 @@ namespace SharePointInspector
                     foreach (SPContentDatabase db in spRef.currentWebApp.ContentDatabases)
                     {
                         count++;
-                        var prog = (int)(((double)count / (double)total) * 100);
+                        var prog = (int)((count / (double)total) * 100);
                         bwExpand.ReportProgress(prog);
                         TreeNode childNode = new TreeNode(db.Name);
                         childNode.Tag = "SPContentDatabase|" + db.Id;
@@ -656,7 +654,7 @@ namespace SharePointInspector
                 foreach (SPSite site in spRef.currentWebApp.Sites)
                 {
                     count++;
-                    var prog = (int)(((double)count / (double)total) * 100);
+                    var prog = (int)((count / (double)total) * 100);
                     bwExpand.ReportProgress(prog);
                     TreeNode childNode = new TreeNode(site.Url);
                     // The tag keeps the server-relative URL without its leading slash. The root
@@ -723,7 +721,7 @@ namespace SharePointInspector
                 foreach (SPAlternateUrl au in spRef.currentWebApp.AlternateUrls)
                 {
                     count++;
-                    var prog = (int)(((double)count / (double)total) * 100);
+                    var prog = (int)((count / (double)total) * 100);
                     bwExpand.ReportProgress(prog);
                     TreeNode childNode = new TreeNode(au.IncomingUrl + " (" + au.UrlZone + ")");
                     childNode.Tag = "SPAlternateUrl|" + au.IncomingUrl;
@@ -755,7 +753,7 @@ namespace SharePointInspector
                 foreach (SPWeb web in spRef.currentSite.AllWebs)
                 {
                     count++;
-                    var prog = (int)(((double)count / (double)total) * 100);
+                    var prog = (int)((count / (double)total) * 100);
                     bwExpand.ReportProgress(prog);
                     TreeNode childNode = new TreeNode(web.Title);
                     childNode.Tag = "SPWeb|" + web.Id;
@@ -792,7 +790,7 @@ namespace SharePointInspector
                 foreach (SPRecycleBinItem item in spRef.currentSite.RecycleBin)
                 {
                     count++;
-                    var prog = (int)(((double)count / (double)total) * 100);
+                    var prog = (int)((count / (double)total) * 100);
                     bwExpand.ReportProgress(prog);
                     TreeNode childNode = new TreeNode(item.Title);
                     childNode.Tag = "SPRecycleBinItem|" + item.Id;
